@@ -26,8 +26,8 @@ namespace Library {
       this.DoAction = null;
     }
 
-        //--------------------
-        public virtual DialogResult DoForm(XmlDocument d, Form the_parent, InitFile init_parent, ProxySetup proxy_setup, StateList the_states) {
+    //--------------------
+    public virtual DialogResult DoForm(XmlDocument d, Form the_parent, InitFile init_parent, ProxySetup proxy_setup, StateList the_states) {
       // Plug-ins override this; the base result reads as Abort to the caller.
       return (DialogResult.Abort);
     }
