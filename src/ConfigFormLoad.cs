@@ -22,12 +22,12 @@ namespace Library {
       string filename = (a_dir + a_name + ".DLL");
       // The plug-in must declare a class named like its file inside a namespace of the same name,
       // e.g. "Net" loads "Net.Net" from "Net.DLL".
-      string base_class = (a_name + "." + a_name);
+      string class_name = (a_name + "." + a_name);
       try {
         Assembly the_assembly = Assembly.LoadFrom(filename);
 
         // get the class
-        Type the_type = the_assembly.GetType(base_class);
+        Type the_type = the_assembly.GetType(class_name);
         if (the_type == null) {
           err = ("Cannot find class \"" + a_name + "\" in file \"" + filename + "\"");
         }
